@@ -1,0 +1,6 @@
+namespace Jalnovik.TestTools;
+
+public enum EnumCountry
+{
+	NotKnown = 0,
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Jalnovik.TestTools;
+
+public interface ISoftDeleteEntity
+{
+	public bool IsDeleted { get; set; }
+	public DateTime? DeleteTimeStamp { get; set; }
+}
