@@ -1,6 +1,6 @@
 using AutoFixture;
 using AutoFixture.Kernel;
-using AutoFixture.Xunit2;
+using AutoFixture.Xunit3;
 using Bogus;
 using System.Linq;
 using System.Numerics;

@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using Jalnovik.EntityFramework.Interfaces;
 
 namespace Jalnovik.TestTools
 {

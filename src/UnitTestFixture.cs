@@ -11,7 +11,7 @@ public class UnitTestFixture : IAsyncLifetime, IAsyncDisposable
   public UnitTestFixture()
   {
     this.Services = new ServiceCollection();
-    TestLoggerSetup.AddSharedTestLogging(this.Services);
+    TestLoggerSetup.AddSharedTestLogging(this.Services, TestLoggerSetup.TemplateProfile.Unit);
   }
 
   public virtual ValueTask InitializeAsync()

@@ -1,0 +1,6 @@
+namespace Jalnovik.TestTools;
+
+public enum Sector
+{
+	NotKnown = 0,
+}

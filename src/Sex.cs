@@ -1,0 +1,6 @@
+namespace Jalnovik.TestTools;
+
+public enum Sex
+{
+	NotKnown = 0,
+}
