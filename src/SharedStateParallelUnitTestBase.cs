@@ -7,6 +7,6 @@ namespace Jalnovik.TestTools;
 public class SharedStateParallelUnitTestCollection : ICollectionFixture<UnitTestFixture>
 { }
 
-[Collection("SharedStateParallelUnitTestBase")]
-public abstract class SharedStateParallelUnitTestBase(UnitTestFixture fixture, ITestOutputHelper testOutputHelper) : UnitTestBase(fixture, testOutputHelper)
+[Collection(typeof(SharedStateParallelUnitTestCollection))]
+public abstract class SharedStateParallelUnitTestBase(UnitTestFixture fixture, ITestOutputHelper testOutputHelper) : FixtureUnitTestBase(fixture, testOutputHelper)
 { }

@@ -4,6 +4,6 @@ namespace Jalnovik.TestTools;
 public class SharedStateUnitTestCollection : ICollectionFixture<UnitTestFixture>
 { }
 
-[Collection("SharedStateUnitTestCollection")]
-public abstract class SharedStateUnitTestBase(UnitTestFixture fixture, ITestOutputHelper testOutputHelper) : UnitTestBase(fixture, testOutputHelper)
+[Collection(typeof(SharedStateUnitTestCollection))]
+public abstract class SharedStateUnitTestBase(UnitTestFixture fixture, ITestOutputHelper testOutputHelper) : FixtureUnitTestBase(fixture, testOutputHelper)
 { }

@@ -5,9 +5,16 @@ using Microsoft.Extensions.Time.Testing;
 namespace Jalnovik.TestTools;
 
 /// <summary>
-/// Unit testing base class for common fixtures and setups
+/// Unit testing base class for common fixtures and setups, with one fixture per test class
 /// </summary>
-public abstract class UnitTestBase : IClassFixture<UnitTestFixture>, IAsyncLifetime, IAsyncDisposable
+public abstract class UnitTestBase(UnitTestFixture fixture, ITestOutputHelper testOutputHelper) : FixtureUnitTestBase(fixture, testOutputHelper), IClassFixture<UnitTestFixture>
+{ }
+
+/// <summary>
+/// Unit testing base class for common fixtures and setups; the fixture comes from the test class
+/// or, for the shared-state bases, from the collection, since xunit prefers a class fixture
+/// </summary>
+public abstract class FixtureUnitTestBase : IAsyncLifetime, IAsyncDisposable
 {
   private readonly AsyncServiceScope serviceScope;
   private readonly TestLogScope testLogScope;
@@ -41,7 +48,7 @@ public abstract class UnitTestBase : IClassFixture<UnitTestFixture>, IAsyncLifet
   /// <summary>
   /// Unit testing base class for common fixtures and setups
   /// </summary>
-  protected UnitTestBase(UnitTestFixture fixture, ITestOutputHelper testOutputHelper)
+  protected FixtureUnitTestBase(UnitTestFixture fixture, ITestOutputHelper testOutputHelper)
   {
     ArgumentNullException.ThrowIfNull(fixture, nameof(fixture));
     ArgumentNullException.ThrowIfNull(testOutputHelper, nameof(testOutputHelper));
