@@ -15,7 +15,7 @@ public class MockCustomTypeClass {
 
     public string? Name { get; set; }
 
-    public IList<MockCustomSubTypeClass> NestedData { get; } = new List<MockCustomSubTypeClass>();
+    public IList<MockCustomSubTypeClass> NestedData { get; set; } = new List<MockCustomSubTypeClass>();
 }
 
 [DebuggerDisplay("Id={SubId}, SubTypeName={SubName}")]
