@@ -66,7 +66,7 @@ public class MockResponseScenarioTests
     [Fact]
     public async Task HedgingHandler_DelaysBadAndFirstRequestsOnly()
     {
-        using var client = new HttpClient(new MockResponseScenarioHedgingHandler(TimeSpan.FromMilliseconds(60)));
+        using var client = new HttpClient(new MockResponseScenarioHedgingHandler(TimeSpan.FromMilliseconds(300)));
 
         async Task<(HttpStatusCode Status, string Body, long Ms)> Get(string url)
         {
@@ -81,12 +81,12 @@ public class MockResponseScenarioTests
         var second = await Get("http://localhost/other");
 
         Assert.Equal((HttpStatusCode.InternalServerError, "Bad response"), (bad.Status, bad.Body));
-        Assert.True(bad.Ms >= 50);
+        Assert.True(bad.Ms >= 290);
         Assert.Equal((HttpStatusCode.OK, "Good response"), (good.Status, good.Body));
         Assert.Equal("Delayed first request response", first.Body);
-        Assert.True(first.Ms >= 50);
+        Assert.True(first.Ms >= 290);
         Assert.Equal("Subsequence request response", second.Body);
-        Assert.True(second.Ms < 50 && good.Ms < 50);
+        Assert.True(second.Ms < 290 && good.Ms < 290);
     }
 }
 
