@@ -3,6 +3,7 @@ using System.Net;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Serilog.Events;
+using Serilog.Sinks.XUnit.Injectable.Abstract;
 using static Jalnovik.TestTools.TestLoggerSetup;
 
 namespace Jalnovik.TestTools.Tests;
@@ -40,6 +41,8 @@ public class SharedLoggingTests
     {
         using var services = TestLogging.Build(profile);
         var output = new RecordingTestOutputHelper();
+        var injected = new RecordingTestOutputHelper();
+        services.GetRequiredService<IInjectableTestOutputSink>().Inject(injected);
 
         using (TestOutputBinding.BeginScope(output))
         using (TestLoggerSetup.BeginTestScope(GetType()))
@@ -48,6 +51,7 @@ public class SharedLoggingTests
         }
 
         Assert.Contains(expected, output.Output);
+        Assert.Equal(output.Output, injected.Output);
         Assert.Contains("rendered", output.Output);
         Assert.DoesNotContain(profile == TemplateProfile.Unit ? "(Profile.Source)" : "[Test:", output.Output);
     }
