@@ -1,3 +1,5 @@
+using Microsoft.Extensions.Logging;
+
 namespace Jalnovik.TestTools.Tests;
 
 public class FirstSharedStateTests(UnitTestFixture fixture, ITestOutputHelper testOutputHelper) : SharedStateUnitTestBase(fixture, testOutputHelper)
@@ -17,7 +19,7 @@ public class SharedStateParallelTests(UnitTestFixture fixture, ITestOutputHelper
     [Fact]
     public void Logger_ReachesTestOutput()
     {
-        Microsoft.Extensions.Logging.LoggerExtensions.LogInformation(Logger, "parallel collection");
+        Logger.LogInformation("parallel collection");
 
         Assert.Contains("[Test:Logger_ReachesTestOutput]", TestContext.Current.TestOutputHelper!.Output);
     }
