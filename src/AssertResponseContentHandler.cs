@@ -13,6 +13,7 @@ public class AssertResponseContentHandler<T>(Func<T, Task>? assertion, bool allo
         var response = await base.SendAsync(request, cancellationToken).ConfigureAwait(false);
         if (Assertion is not null)
         {
+            await response.Content.LoadIntoBufferAsync(cancellationToken).ConfigureAwait(false);
             if (response.Content is { Headers.ContentLength: > 0 })
             {
                 var content = await response.Content.ReadFromJsonAsync<T>(cancellationToken).ConfigureAwait(false);

@@ -29,7 +29,8 @@ public class AssertResponseHttpHeaderHandler : DelegatingHandler
 
         foreach (var expectedHeader in ExpectedHeaders)
         {
-            response.Headers.TryGetValues(expectedHeader.Key, out var actualValues)
+            (response.Headers.TryGetValues(expectedHeader.Key, out var actualValues)
+                || response.Content.Headers.TryGetValues(expectedHeader.Key, out actualValues))
                 .Should().BeTrue($"response header {expectedHeader.Key} should exist");
             actualValues.Should().Contain(expectedHeader.Value);
         }

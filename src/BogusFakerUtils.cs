@@ -131,12 +131,10 @@ public static partial class BogusFakerUtils
     /// <returns>A list of fake <see cref="MockUserAccount"/> objects.</returns>
     public static IList<MockUserAccount> FakeMockUserAccount(string locale, int count)
     {
-        var internet = new Faker(locale).Internet;
-        var email = internet.Email();
         return new Faker<MockUserAccount>(locale)
             .CustomInstantiator(_ => new MockUserAccount())
-            .RuleFor(e => e.UserName, email)
-            .RuleFor(e => e.Email, email)
+            .RuleFor(e => e.UserName, f => f.Internet.Email())
+            .RuleFor(e => e.Email, (_, e) => e.UserName)
             .RuleFor(e => e.PhoneNumber, f => f.Phone.PhoneNumber())
             .RuleFor(e => e.Status, f => f.Random.Enum<MockUserAccount.UserAccountStatus>())
             .RuleFor(e => e.UserProfile, _ => FakeMockUserProfiles(locale, 1)[0])
@@ -178,7 +176,7 @@ public static partial class BogusFakerUtils
             .CustomInstantiator(_ => new MockCountry())
             .RuleFor(e => e.Name, address.Country)
             .RuleFor(e => e.Region, f => f.Random.Enum<Nager.Country.Region>())
-            .RuleFor(e => e.ISOCode, address.CountryCode(Bogus.DataSets.Iso3166Format.Alpha3))
+            .RuleFor(e => e.ISOCode, f => f.Address.CountryCode(Bogus.DataSets.Iso3166Format.Alpha3))
             .Generate(count);
     }
 

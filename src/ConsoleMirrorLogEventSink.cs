@@ -23,7 +23,10 @@ internal sealed class ConsoleMirrorLogEventSink : ILogEventSink
   {
     ArgumentNullException.ThrowIfNull(logEvent, nameof(logEvent));
 
-    formatter.Format(logEvent, ConsoleWriter);
-    ConsoleWriter.Flush();
+    lock (ConsoleWriter)
+    {
+      formatter.Format(logEvent, ConsoleWriter);
+      ConsoleWriter.Flush();
+    }
   }
 }

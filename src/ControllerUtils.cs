@@ -84,7 +84,7 @@ public static class ControllerUtils
             .Where(attr => attr is HttpMethodAttribute)
             .Cast<HttpMethodAttribute>();
         
-        var templates = httpMethodAttrs.Select(attr => attr.Template).Where(template => template is not null).ToList();
+        var templates = httpMethodAttrs.Select(attr => attr.Template).Where(template => template is not null).Distinct().ToList();
         return string.Join("/", templates);
     }
     
@@ -100,6 +100,12 @@ public static class ControllerUtils
         if (string.IsNullOrWhiteSpace(actionRoute))
         {
             return controllerRoute;
+        }
+
+        // An action template that starts with "/" or "~/" overrides the controller route
+        if (actionRoute.StartsWith('/') || actionRoute.StartsWith("~/", StringComparison.Ordinal))
+        {
+            return actionRoute.TrimStart('~', '/');
         }
         
         if (string.IsNullOrWhiteSpace(controllerRoute))

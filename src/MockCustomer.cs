@@ -39,7 +39,15 @@ public class MockCustomer
     /// The customer's age.
     /// </summary>
     [NotMapped]
-    public int Age => DateOnly.FromDateTime(DateTime.UtcNow).Year - DateOfBirth.Year;
+    public int Age
+    {
+        get
+        {
+            var today = DateOnly.FromDateTime(DateTime.UtcNow);
+            var age = today.Year - DateOfBirth.Year;
+            return DateOfBirth.AddYears(age) > today ? age - 1 : age;
+        }
+    }
 
     /// <summary>
     /// The customer's current annual salary.

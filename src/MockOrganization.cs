@@ -1,7 +1,7 @@
 /*
  * Describes an organization as a record with soft-delete fields and a virtual collection of its
  * departments. The parameterless constructor is the only place that fills in defaults, so an
- * instance made this way starts with an empty department list and a delete timestamp already set.
+ * instance made this way starts with an empty department list and no delete timestamp.
  */
 using System;
 using System.Collections.Generic;
@@ -53,8 +53,7 @@ public record MockOrganization : ISoftDeleteEntity
         // An empty list keeps Departments non-null, so callers can add departments right away
         // without creating the collection first.
         Departments = new List<MockDepartment>();
-        // The UTC construction time is written here while IsDeleted stays false, so the two
-        // soft-delete fields start out independent of each other.
-        DeleteTimeStamp = DateTime.UtcNow;
+        // A live organization has no deletion timestamp while IsDeleted stays false.
+        DeleteTimeStamp = null;
     }
 }

@@ -15,11 +15,11 @@ public static class MockStarSchema
 		public int Quantity { get; set; }
 		public DateOnly TransactionDate { get; set; }
 
-		[ForeignKey("MockProductDimension")]
+		[ForeignKey("ProductDimension")]
 		public Guid ProductId { get; set; }
 		public virtual MockProductDimension ProductDimension { get; set; } = null!;
 
-		[ForeignKey("MockCustomerDimension")]
+		[ForeignKey("CustomerDimension")]
 		public Guid CustomerId { get; set; }
 		public virtual MockCustomerDimension CustomerDimension { get; set; } = null!;
 	}

@@ -27,7 +27,7 @@ public class MockUserAccount : IdentityUser<Guid>, IValidatableObject
     public UserAccountStatus Status { get; set; } = UserAccountStatus.Temporary;
 
     //// User Profile
-    [ForeignKey(nameof(MockUserProfile))]
+    [ForeignKey(nameof(UserProfile))]
     public Guid MockUserProfileId { get; set; }
 
     /// <summary>

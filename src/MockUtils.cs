@@ -65,10 +65,13 @@ public static class MockUtils
                     property.PropertyType.GetGenericTypeDefinition() == typeof(DbSet<>) &&
                     property.PropertyType.GenericTypeArguments[0] == entityClrType);
 
-            if (dbSetProperty != null)
+            var dbSet = dbSetProperty?.GetValue(dbContext) as IQueryable;
+            if (dbSet is null && !entityType.IsOwned() && !entityType.HasSharedClrType && entityType.FindPrimaryKey() is not null)
+                dbSet = typeof(DbContext).GetMethod(nameof(DbContext.Set), Type.EmptyTypes)!.MakeGenericMethod(entityClrType).Invoke(dbContext, null) as IQueryable;
+
+            if (dbSet != null)
             {
-                var dbSet = dbSetProperty.GetValue(dbContext) as IQueryable;
-                var entities = await dbSet!.OfType<object>().ToListAsync();
+                var entities = await dbSet.OfType<object>().ToListAsync();
 
                 dbContext.RemoveRange(entities);
             }

@@ -183,6 +183,9 @@ public static class TestApiUtils
         if (actionTemplate.Contains("odata", StringComparison.OrdinalIgnoreCase))
             return actionTemplate.TrimStart('/');
 
+        if (actionTemplate.StartsWith('/') || actionTemplate.StartsWith("~/", StringComparison.Ordinal))
+            return actionTemplate.TrimStart('~');
+
         return controllerTemplate.TrimEnd('/') + "/" + actionTemplate.TrimStart('/');
     }
 

@@ -119,6 +119,7 @@ public static class VendorNeutralAssert
     {
         if (actual is null)
         {
+            actual.Should().Be(expected);
             return;
         }
 

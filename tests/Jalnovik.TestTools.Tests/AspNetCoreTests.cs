@@ -61,6 +61,9 @@ public class WeatherForecastController : ControllerBase
 {
     [HttpGet("{city}")]
     public string Get(string city, int days) => $"{city} for {days} days";
+
+    [HttpGet("~/forecasts/v{version:apiVersion}/today")]
+    public string Today() => "today";
 }
 
 public class ThrowExceptionMiddlewareTests
@@ -138,6 +141,7 @@ public class TestApiUtilsTests
         var slugified = TestApiUtils.GetControllerActionEndpoint<SalesOrderController>(links, nameof(SalesOrderController.GetOrderLines));
         var versioned = TestApiUtils.GetControllerActionEndpoint<WeatherForecastController>(links, "Get", new { city = "oslo", days = 3 }, apiVersion: "1.0");
         var odata = TestApiUtils.GetControllerActionEndpoint<SalesOrderController>(links, nameof(SalesOrderController.ODataOrders));
+        var absolute = TestApiUtils.GetControllerActionEndpoint<WeatherForecastController>(links, nameof(WeatherForecastController.Today), apiVersion: "1.0");
 
         Assert.Equal("/Conventional/Details/7", conventional.ToString());
         Assert.Equal("details 7", await client.GetStringAsync(conventional, token));
@@ -147,6 +151,8 @@ public class TestApiUtilsTests
         Assert.Equal("oslo for 3 days", await client.GetStringAsync(versioned, token));
         Assert.Equal("/odata/SalesOrders", odata.ToString());
         Assert.Equal("odata orders", await client.GetStringAsync(odata, token));
+        Assert.Equal("/forecasts/v1/today", absolute.ToString());
+        Assert.Equal("today", await client.GetStringAsync(absolute, token));
     }
 
     [Fact]

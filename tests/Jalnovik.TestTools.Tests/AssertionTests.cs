@@ -136,6 +136,7 @@ public class VendorNeutralAssertTests
             () => VendorNeutralAssert.Equal(3, 4),
             () => VendorNeutralAssert.Equal<int[]>([1, 2], [2, 1]),
             () => VendorNeutralAssert.Equal("6", (object)5),
+            () => VendorNeutralAssert.Equal("6", (object)null!),
             () => VendorNeutralAssert.NotEqual(1, 1),
             () => VendorNeutralAssert.Contains("z", "hello"),
             () => VendorNeutralAssert.Contains("ELL", "hello", StringComparison.Ordinal),

@@ -60,6 +60,9 @@ public class BogusFakerUtilsTests
             Assert.InRange(c.DateOfBirth, today.AddYears(-50).AddDays(-1), today.AddYears(-20).AddDays(1));
             Assert.False(c.IsDeleted);
         });
+        var accounts = BogusFakerUtils.FakeMockUserAccount("en", 10);
+        Assert.All(accounts, a => Assert.Equal(a.Email, a.UserName));
+        Assert.True(accounts.Select(a => a.Email).Distinct().Count() > 1);
         Assert.All(BogusFakerUtils.FakeMockStarSchemaSalesFact("en", 3), s =>
         {
             Assert.Equal(s.ProductDimension.ProductId, s.ProductId);

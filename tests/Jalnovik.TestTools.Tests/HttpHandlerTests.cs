@@ -108,10 +108,13 @@ public class AssertResponseHandlerTests
         Person? seen = null;
         using var client = Client(new AssertResponseContentHandler<Person>(p => { seen = p; return Task.CompletedTask; }), new MockResponseHandler(new Person("Ada")));
         using var failing = Client(new AssertResponseContentHandler<Person>(p => { Assert.Equal("Bob", p.Name); return Task.CompletedTask; }), new MockResponseHandler(new Person("Ada")));
+        using var streamed = Client(new AssertResponseContentHandler<Person>(p => { seen = p with { Name = p.Name + " streamed" }; return Task.CompletedTask; }), new MockResponseHandler(new HttpResponseMessage { Content = JsonContent.Create(new Person("Ada")) }));
 
         await client.GetAsync(new Uri("http://localhost/"), Token);
 
         Assert.Equal(new Person("Ada"), seen);
+        await streamed.GetAsync(new Uri("http://localhost/"), Token);
+        Assert.Equal(new Person("Ada streamed"), seen);
         await Assert.ThrowsAnyAsync<Xunit.Sdk.XunitException>(() => failing.GetAsync(new Uri("http://localhost/"), Token));
     }
 

@@ -98,6 +98,7 @@ public class MockDomainModelTests
         Assert.Equal("Ada Lovelace", new MockUserProfile { FirstName = "Ada", LastName = "Lovelace" }.FullName);
         Assert.Equal("Ada King Lovelace", new MockUserProfile { FirstName = "Ada", MiddleName = "King", LastName = "Lovelace" }.FullName);
         Assert.Equal(30, new MockCustomer { DateOfBirth = DateOnly.FromDateTime(DateTime.UtcNow).AddYears(-30) }.Age);
+        Assert.Equal(29, new MockCustomer { DateOfBirth = DateOnly.FromDateTime(DateTime.UtcNow).AddDays(1).AddYears(-30) }.Age);
     }
 
     [Fact]
@@ -117,5 +118,41 @@ public class MockDomainModelTests
         Assert.Contains(MockDomainModels.AccountEmailAddress, email.ErrorMessage);
         Assert.Equal("Email address", MockDomainModels.AccountEmailAddress);
         Assert.Equal(nameof(MockUserAccount.Email), Assert.Single(email.MemberNames));
+    }
+}
+
+public class MockModelDbContext(DbContextOptions<MockModelDbContext> options) : DbContext(options)
+{
+    public DbSet<MockUserAccount> UserAccounts => Set<MockUserAccount>();
+
+    public DbSet<MockStarSchema.MockSalesFact> SalesFacts => Set<MockStarSchema.MockSalesFact>();
+
+    protected override void OnModelCreating(ModelBuilder modelBuilder)
+    {
+        modelBuilder.Entity<MockUserProfile>(profile =>
+        {
+            profile.OwnsOne(p => p.Occupation);
+            profile.OwnsOne(p => p.Preferences);
+            profile.OwnsOne(p => p.Consents);
+        });
+        modelBuilder.Entity<MockStarSchema.MockSalesFact>().HasKey(s => s.SalesFactId);
+        modelBuilder.Entity<MockStarSchema.MockProductDimension>().HasKey(p => p.ProductId);
+        modelBuilder.Entity<MockStarSchema.MockCustomerDimension>().HasKey(c => c.CustomerId);
+    }
+}
+
+public class MockModelMappingTests
+{
+    [Fact]
+    public void EntityModels_MapTheirForeignKeys()
+    {
+        using var context = new MockModelDbContext(new DbContextOptionsBuilder<MockModelDbContext>().UseInMemoryDatabase(Guid.NewGuid().ToString()).Options);
+
+        var account = context.Model.FindEntityType(typeof(MockUserAccount))!;
+        var fact = context.Model.FindEntityType(typeof(MockStarSchema.MockSalesFact))!;
+
+        Assert.Equal(nameof(MockUserAccount.MockUserProfileId), Assert.Single(account.FindNavigation(nameof(MockUserAccount.UserProfile))!.ForeignKey.Properties).Name);
+        Assert.Equal(nameof(MockStarSchema.MockSalesFact.ProductId), Assert.Single(fact.FindNavigation(nameof(MockStarSchema.MockSalesFact.ProductDimension))!.ForeignKey.Properties).Name);
+        Assert.Equal(nameof(MockStarSchema.MockSalesFact.CustomerId), Assert.Single(fact.FindNavigation(nameof(MockStarSchema.MockSalesFact.CustomerDimension))!.ForeignKey.Properties).Name);
     }
 }
