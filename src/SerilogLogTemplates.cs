@@ -5,8 +5,8 @@ namespace Jalnovik.TestTools
     internal static class SerilogLogTemplates
     {
         public const string UnitTestLogTemplate =
-            $"{{Timestamp:HH:mm:ss.fff}} [{{Level:u3}}] [Test:{{TestName}}] [Trace:{{TraceId}}] {{Message:lj}} {{Properties:j}}" +
-            $"{{NewLine}}{{Exception}}{{NewLine}}";
+            "{Timestamp:HH:mm:ss.fff} [{Level:u3}] [Test:{TestName}] [Trace:{TraceId}] {Message:lj} {Properties:j}" +
+            "{NewLine}{Exception}{NewLine}";
 
         public const string UnitTestDebugLogTemplate =
             "{Timestamp:yyyy-MM-dd HH:mm:ss.ffff zzz} [{Level:u3}] ({SourceContext}) " +
@@ -21,8 +21,8 @@ namespace Jalnovik.TestTools
 
 
         public const string IntegrationTestLogTemplate =
-            $"{{Timestamp:HH:mm:ss.fff}} [{{Level:u3}}] ({{SourceContext}}) [Trace:{{TraceId}}] {{Message:lj}} {{Properties:j}}" +
-            $"{{NewLine}}{{Exception}}{{NewLine}}";
+            "{Timestamp:HH:mm:ss.fff} [{Level:u3}] ({SourceContext}) [Trace:{TraceId}] {Message:lj} {Properties:j}" +
+            "{NewLine}{Exception}{NewLine}";
 
         public const string IntegrationTestDebugLogTemplate =
             "{Timestamp:yyyy-MM-dd HH:mm:ss.ffff zzz} [{Level:u3}] ({SourceContext}) " +

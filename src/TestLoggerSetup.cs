@@ -118,9 +118,9 @@ public static class TestLoggerSetup
         // properties as JSON, and an undefined enum value throws.
         return templateProfile switch
         {
-            TemplateProfile.Unit => "{Timestamp:HH:mm:ss.fff} [{Level:u3}] [Test:{TestName}] [Trace:{TraceId}] {Message:lj} {Properties:j}{NewLine}{Exception}{NewLine}",
-            TemplateProfile.Integration => "{Timestamp:HH:mm:ss.fff} [{Level:u3}] ({SourceContext}) [Trace:{TraceId}] {Message:lj} {Properties:j}{NewLine}{Exception}{NewLine}",
-            TemplateProfile.Aspire => "{Timestamp:HH:mm:ss.fff} [{Level:u3}] ({SourceContext}) [Trace:{TraceId}] {Message:lj} {Properties:j}{NewLine}{Exception}{NewLine}",
+            TemplateProfile.Unit => SerilogLogTemplates.UnitTestLogTemplate,
+            TemplateProfile.Integration => SerilogLogTemplates.IntegrationTestLogTemplate,
+            TemplateProfile.Aspire => SerilogLogTemplates.IntegrationTestLogTemplate,
             _ => throw new ArgumentOutOfRangeException(nameof(templateProfile), templateProfile, null)
         };
     }
