@@ -10,7 +10,7 @@ public static class AssemblyAssertUtils
     public static void AssertNoAsyncVoidMethods(this Assembly assembly)
     {
         var methods = assembly.GetAsyncVoidMethods()
-            .Select(@method => $"'{@method.DeclaringType?.Name}.{@method.Name}' is an Async void method.")
+            .Select(method => $"'{method.DeclaringType?.Name}.{method.Name}' is an Async void method.")
             .ToList();
 
         methods

@@ -8,7 +8,7 @@ namespace Jalnovik.TestTools;
 
 /// <summary>
 /// Provides an <see cref="Xunit.TheoryAttribute"/> that automatically generates fake data 
-/// for parameters of type <see cref="MockHierarchySchema.MockEmployee"/> using the Bogus library.
+/// for parameters of type <see cref="MockEmployee"/> using the Bogus library.
 /// </summary>
 internal sealed class AutoFakeMockHierarchySchemaDataAttribute(
         string locale = "en",

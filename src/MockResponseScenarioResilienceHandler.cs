@@ -8,7 +8,7 @@ namespace Jalnovik.TestTools;
 /// <remarks>
 /// Http client handler for return expected http status code response for Resilience Handler testing
 /// </remarks>
-public class MockResponseScenarioResilienceHandler(int maxFailedRetries, TimeSpan delayMillisecond) : HttpClientHandler
+public class MockResponseScenarioResilienceHandler(int maxFailedRetries, TimeSpan delay) : HttpClientHandler
 {
   private int requestCount;
 
@@ -26,7 +26,7 @@ public class MockResponseScenarioResilienceHandler(int maxFailedRetries, TimeSpa
       return new HttpResponseMessage(HttpStatusCode.TooManyRequests);
     }
 
-    await Task.Delay(delayMillisecond, cancellationToken)
+    await Task.Delay(delay, cancellationToken)
       .ConfigureAwait(false);
     return new HttpResponseMessage(HttpStatusCode.OK)
     {
