@@ -18,7 +18,7 @@ public class AssertResponseContentHandler<T>(Func<T, Task>? assertion, bool allo
             {
                 var content = await response.Content.ReadFromJsonAsync<T>(cancellationToken).ConfigureAwait(false);
                 if (!AllowNullOrEmptyResponse)
-                    ((object?)content).Should().NotBeNull();
+                    content.Should().NotBeNull();
                 await Assertion(content!).ConfigureAwait(false);
             }
             else

@@ -171,10 +171,9 @@ public static partial class BogusFakerUtils
     /// <returns>A list of fake <see cref="MockCountry"/> objects.</returns>
     public static IList<MockCountry> FakeMockCountries(string locale, int count)
     {
-        var address = new Faker(locale).Address;
         return new Faker<MockCountry>(locale)
             .CustomInstantiator(_ => new MockCountry())
-            .RuleFor(e => e.Name, address.Country)
+            .RuleFor(e => e.Name, f => f.Address.Country())
             .RuleFor(e => e.Region, f => f.Random.Enum<Nager.Country.Region>())
             .RuleFor(e => e.ISOCode, f => f.Address.CountryCode(Bogus.DataSets.Iso3166Format.Alpha3))
             .Generate(count);

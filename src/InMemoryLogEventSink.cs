@@ -13,7 +13,7 @@ internal class InMemoryLogEventSink : ILogEventSink
   public void Emit(LogEvent logEvent)
   {
     ArgumentNullException.ThrowIfNull(logEvent, nameof(logEvent));
-    using (_ = syncRoot.EnterScope())
+    using (syncRoot.EnterScope())
     {
       logEvents.Add(logEvent);
     }
@@ -23,7 +23,7 @@ internal class InMemoryLogEventSink : ILogEventSink
   {
     get
     {
-      using (_ = syncRoot.EnterScope())
+      using (syncRoot.EnterScope())
       {
         return [.. logEvents];
       }
