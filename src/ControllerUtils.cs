@@ -81,8 +81,7 @@ public static class ControllerUtils
     private static string? GetRouteTemplateFromActionAttributes(MethodInfo actionMethod)
     {
         var httpMethodAttrs = actionMethod.GetCustomAttributes()
-            .Where(attr => attr is HttpMethodAttribute)
-            .Cast<HttpMethodAttribute>();
+            .OfType<HttpMethodAttribute>();
         
         var templates = httpMethodAttrs.Select(attr => attr.Template).Where(template => template is not null).Distinct().ToList();
         return string.Join("/", templates);
